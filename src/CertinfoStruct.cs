@@ -111,6 +111,24 @@ namespace Devices
         public UInt32 cbCertInfo;
     }
     /// <summary>
+    /// CERTINFOEX.iType的取值：pCertInfo所指结构的类型
+    /// </summary>
+    public enum CertInfoType
+    {
+        /// <summary>
+        /// CH_CERTINFO
+        /// </summary>
+        ID = 0,
+        /// <summary>
+        /// FID_CERTINFO
+        /// </summary>
+        FID = 1,
+        /// <summary>
+        /// GID_CERTINFO
+        /// </summary>
+        GID = 2,
+    }
+    /// <summary>
     /// Same field order and sizes as CERTINFO, but with Unicode, so each SizeConst counts UTF-16
     /// chars. For example, szAddr takes 512 bytes here compared with 256 in CERTINFO.
     /// </summary>

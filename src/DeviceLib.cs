@@ -641,6 +641,10 @@ namespace Devices
             /// 无法创建检测线程
             /// </summary>
             FD_ERROR_OPEN_THREAD,
+            /// <summary>
+            /// 运行成功，同 FD_OK
+            /// </summary>
+            FD_RESULT_SUCC = FD_OK,
         }
         /// <summary>
         /// The face-detection functions are bound by export ordinal (EntryPoint "#n"), not by name.

@@ -46,6 +46,37 @@ namespace Devices
         /// 摄像头Key
         /// </summary>
         public static string CameraKey;
+        /// <summary>
+        /// 是否启用FSR，由Device的构造函数置为false
+        /// </summary>
+        public static bool EnabledFSR;
+        #endregion
+
+        #region 连接串
+        /// <summary>
+        /// 连接串中驱动名的键
+        /// </summary>
+        public const string VS_DRIVER_NAME = "DriverName";
+        /// <summary>
+        /// 连接串中接收消息的窗口句柄（十六进制）的键
+        /// </summary>
+        public const string DEVICE_WM_HANDLE = "WMHandle";
+        /// <summary>
+        /// 连接串中驱动向窗口发送的消息号的键
+        /// </summary>
+        public const string DEVICE_WM_MSG = "WMMsg";
+        /// <summary>
+        /// 连接串中各项之间的分隔符
+        /// </summary>
+        public const string CHAR_JOIN = ";";
+        /// <summary>
+        /// 网络摄像头的CameraDriver（Dispose时用CameraCloseEx关闭）
+        /// </summary>
+        public const string CAMERA_DRIVER_SCHEMA_TWO = "NetCamera";
+        /// <summary>
+        /// 双目红外摄像头的CameraDriver（Dispose时用IRCameraClose关闭）
+        /// </summary>
+        public const string CAMERA_DRIVER_SCHEMA_THREE = "IRCamera";
         #endregion
     }
 }
