@@ -1302,8 +1302,8 @@ namespace Devices
         {
             if (this.IsDeviceOpen)
             {
-                // Room is made for a single entry only. The native call reports the real count in
-                // num, and each entry is read at i * SizeOf(DevSeries) from pSeries.
+                // The native call reports the real count in num, devSeries is then made with room
+                // for num entries, and each entry is read at i * SizeOf(DevSeries) from pSeries.
                 devSeries = new DevSeries[1];
 
                 //设备数据初始化
@@ -1320,9 +1320,10 @@ namespace Devices
                 Int32 nresult = DeviceLib.GetAllDevSeries(this.m_DeviceHandle, ref pSeries, ref num);
                 if (nresult == 0)
                 {
+                    devSeries = new DevSeries[num];
                     for (Int32 i = 0; i < num; i++)
                     {
-                        devSeries[i] = (DevSeries)System.Runtime.InteropServices.Marshal.PtrToStructure(new IntPtr(pSeries.ToInt32() + i * System.Runtime.InteropServices.Marshal.SizeOf(typeof(DevSeries))), typeof(DevSeries));
+                        devSeries[i] = (DevSeries)System.Runtime.InteropServices.Marshal.PtrToStructure(new IntPtr(pSeries.ToInt64() + i * System.Runtime.InteropServices.Marshal.SizeOf(typeof(DevSeries))), typeof(DevSeries));
                     }
                 }
                 return nresult;
@@ -1595,7 +1596,8 @@ namespace Devices
         #endregion
 
         /// <summary>
-        /// Reads the Win32 last-error code and maps it to a message for the given device type.
+        /// Reads the Win32 last-error code, maps it to a message for the given device type and
+        /// raises OnError with it.
         /// </summary>
         private void LastErrorToArgs(DeviceTypeEnum deviceType)
         {
@@ -1604,6 +1606,7 @@ namespace Devices
             // so this must stay the first step after a failure.
             args.ErrorID = GetLastError();
             args.Message = GetErrorMsg(args.ErrorID, deviceType);
+            this.OnError(this, args);
         }
 
         private string GetErrorMsg(int errCode, DeviceTypeEnum deviceTypeEnum)
