@@ -706,7 +706,7 @@ namespace Devices
         ///     pData       图像数据指针
         /// </summary>
         /// <returns></returns>
-        public delegate bool IMAGEDATAPROC(IntPtr hFacedetect, int dwLen, byte[] pData);
+        public delegate bool IMAGEDATAPROC(IntPtr hFacedetect, int dwLen, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] byte[] pData);
         #endregion
     }
 }
