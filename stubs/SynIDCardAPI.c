@@ -62,8 +62,9 @@ int32_t Syn_ReadMsg(int32_t port, int32_t if_open, struct idcarddata *data)
     if (photo != NULL)
         strncpy(data->PhotoFileName, photo, sizeof(data->PhotoFileName) - 1);
     free(photo);
+    int result = text != NULL ? 0 : -1;
     free(text);
     if (if_open)
         Syn_ClosePort(port);
-    return text != NULL ? 0 : -1;
+    return result;
 }

@@ -231,7 +231,7 @@ namespace Devices.Tests
             Image image = device.IRCameraImageDataFormat(ref data);
             Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, new[] { data[0], data[1] });
-            Assert.True(Math.Abs(((Bitmap)image).GetPixel(8, 8).G - 0) < 8);
+            Assert.InRange(((Bitmap)image).GetPixel(8, 8).G, 0, 8);
         }
 
         [Fact]
@@ -317,20 +317,18 @@ namespace Devices.Tests
         }
 
         [Theory]
-        [InlineData("ir-rgb.bmp", 2)]
-        [InlineData("ir-gray.bmp", 1)]
-        [InlineData(null, 3)]
-        [InlineData("ir-none", 22)]
-        public void IRReadsOfBothFramesTellWhichIsMissing(string present, int expected)
+        [InlineData(true, false, false, 2)]
+        [InlineData(false, true, false, 1)]
+        [InlineData(false, false, false, 3)]
+        [InlineData(true, true, true, 22)]
+        public void IRReadsOfBothFramesTellWhichIsMissing(bool rgbFrame, bool grayFrame, bool noneFrame, int expected)
         {
-            if (present == "ir-none")
-            {
+            if (rgbFrame)
                 Picture("ir-rgb.bmp", Color.Red, ImageFormat.Bmp);
+            if (grayFrame)
                 Picture("ir-gray.bmp", Color.Gray, ImageFormat.Bmp);
+            if (noneFrame)
                 Input("ir-none");
-            }
-            else if (present != null)
-                Picture(present, Color.Red, ImageFormat.Bmp);
             OpenIRCamera();
             Image rgb = null, gray = null;
             byte[] rgbData = null, grayData = null;
