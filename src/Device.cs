@@ -1288,6 +1288,7 @@ namespace Devices
             if (this.IsDeviceOpen)
             {
                 DeviceLib.Close(this.m_DeviceHandle);
+                this.m_DeviceHandle = UIntPtr.Zero;
             }
             return true;
         }

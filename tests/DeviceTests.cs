@@ -271,6 +271,9 @@ namespace Devices.Tests
             Assert.Equal("DEV-A100", series[0].szSeries);
             Assert.Equal(3, series[1].type);
             Assert.Equal("DEV-C300", series[1].szSeries);
+
+            device.DeviceClose();
+            Assert.False(device.IsDeviceOpen);
         }
 
         [Fact]
