@@ -5,6 +5,7 @@
  * slot holds the terminator, so SizeConst minus one slots carry text. The default struct CharSet
  * is Ansi, so slots are bytes: szName, with 32 slots, holds at most 31 bytes, which is 15
  * characters under a double-byte code page.
+ * CH_CERTINFO, which the Unicode reader fills, is Unicode instead: its slots are UTF-16 chars.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -76,6 +77,7 @@ namespace Devices
     /// <summary>
     /// 二代证信息结构体
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct CH_CERTINFO
     {
         /// <summary>

@@ -21,7 +21,7 @@ namespace Devices
         public static extern uint CardOption(uint uID, StringBuilder pszValue, uint nMaxSize);
 
         ///unicode
-        [DllImport("certin.dll")]
+        [DllImport("certin.dll", CharSet = CharSet.Unicode)]
         public static extern UIntPtr CertOpen(string pszConnectionString, string pszLicenseKey);
         [DllImport("certin.dll")]
         public static extern uint CertClose(UIntPtr hCert);

@@ -64,7 +64,7 @@ namespace Devices
         /// <param name="pszConnectionString">连接串(USB USB:-1)</param>
         /// <param name="pszLicenseKey">令牌字符串（缺省）</param>
         /// <returns>身份证读写句柄</returns>
-        [DllImport("certin.dll")]
+        [DllImport("certin.dll", CharSet = CharSet.Unicode)]
         public static extern UIntPtr CertOpen(string pszConnectionString, string pszLicenseKey);
 
         /// <summary>

@@ -2,7 +2,8 @@
  * Stand-in for the certificate reader driver certin.dll. The certificate it sees is cert.txt in
  * the input folder, "key=value" lines: type=ID, FID or GID (the structure CertReadEx fills), and
  * each field under its name in CH_CERTINFO, FID_CERTINFO or GID_CERTINFO (szName=...), as UTF-8;
- * the photo is photo.jpg. Fields are written as the UTF-16 fixed arrays of those structures.
+ * the photo is photo.jpg. Fields are written as the UTF-16 fixed arrays of those structures, and
+ * CertOpen takes its strings as UTF-16 too.
  */
 #include <iconv.h>
 #include <stdint.h>
@@ -32,9 +33,18 @@ static const struct field *type_fields[] = { ch_fields, fid_fields, gid_fields }
 
 static char *option;   /* the driver named at the last open, as CertOption reports it */
 
-uintptr_t CertOpen(const char *connection, const char *key)
+uintptr_t CertOpen(const uint16_t *connection, const uint16_t *key)
 {
-    return stub_connect(connection, "cert.txt", &option, -2);
+    size_t inleft = 0, outleft;
+    while (connection && connection[inleft / 2])
+        inleft += 2;
+    char *in = (char *)connection, *text = calloc(1, outleft = 2 * inleft + 1), *out = text;
+    iconv_t cd = iconv_open("UTF-8", "UTF-16LE");
+    iconv(cd, &in, &inleft, &out, &outleft);
+    iconv_close(cd);
+    uintptr_t handle = stub_connect(text, "cert.txt", &option, -2);
+    free(text);
+    return handle;
 }
 
 /* Writes the structure: cbSize, then each field NUL-terminated in its UTF-16 array. Returns its
