@@ -1131,9 +1131,9 @@ namespace Devices
                 if (this.m_FingerHandle == UIntPtr.Zero)
                 {
                     DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                    String errMsg = String.Empty;
-                    args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                    args.Message = errMsg;
+                    StringBuilder errMsg = new StringBuilder(1024);
+                    args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                    args.Message = errMsg.ToString();
                     // An error number of 0 means the fingerprint library has no error recorded, so
                     // nothing is reported to OnError.
                     if (args.ErrorID.Equals(0))
@@ -1159,9 +1159,9 @@ namespace Devices
                 if (!DeviceLib.ZAZClose(this.m_FingerHandle))
                 {
                     DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                    String errMsg = String.Empty;
-                    args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                    args.Message = errMsg;
+                    StringBuilder errMsg = new StringBuilder(1024);
+                    args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                    args.Message = errMsg.ToString();
                     if (args.ErrorID.Equals(0))
                     {
                         //命令未执行或未成功执行
@@ -1180,9 +1180,9 @@ namespace Devices
             if (!DeviceLib.ZAZDetectFinger(this.m_FingerHandle, hWnd, WM_DEVICE_FINGER))
             {
                 DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                String errMsg = String.Empty;
-                args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                args.Message = errMsg;
+                StringBuilder errMsg = new StringBuilder(1024);
+                args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                args.Message = errMsg.ToString();
                 if (args.ErrorID.Equals(0))
                 {
                     //命令未执行或未成功执行
@@ -1208,9 +1208,9 @@ namespace Devices
                 if (!DeviceLib.ZAZReadImage(this.m_FingerHandle, ImgData, ref nLen))
                 {
                     DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                    String errMsg = String.Empty;
-                    args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                    args.Message = errMsg;
+                    StringBuilder errMsg = new StringBuilder(1024);
+                    args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                    args.Message = errMsg.ToString();
                     if (args.ErrorID.Equals(0))
                     {
                         //命令未执行或未成功执行
@@ -1230,9 +1230,9 @@ namespace Devices
             if (!DeviceLib.ZAZGetCharacterCode(this.m_FingerHandle, pImage, pTemplet))
             {
                 DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                String errMsg = String.Empty;
-                args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                args.Message = errMsg;
+                StringBuilder errMsg = new StringBuilder(1024);
+                args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                args.Message = errMsg.ToString();
                 if (args.ErrorID.Equals(0))
                 {
                     //命令未执行或未成功执行
@@ -1253,9 +1253,9 @@ namespace Devices
             if (!DeviceLib.ZAZMergeTemplate(this.m_FingerHandle, pTemplet1, pTemplet1.Length, pTemplet2, pTemplet2.Length, pTemplet, ref nTempletLength))
             {
                 DeviceErrorEventArgs args = new DeviceErrorEventArgs();
-                String errMsg = String.Empty;
-                args.ErrorID = DeviceLib.ZAZErr2Str(ref errMsg);
-                args.Message = errMsg;
+                StringBuilder errMsg = new StringBuilder(1024);
+                args.ErrorID = DeviceLib.ZAZErr2Str(errMsg);
+                args.Message = errMsg.ToString();
                 if (args.ErrorID.Equals(0))
                 {
                     //命令未执行或未成功执行

@@ -72,7 +72,7 @@ namespace Devices
         [DllImport("fingerprint.dll")]
         public static extern bool ZAZMergeTemplate(UIntPtr hFinger, byte[] pBufferA, int nBufferASize, byte[] pBufferB, int nBufferBSize, byte[] pDataBuffer, ref int nBufferSize);
         [DllImport("fingerprint.dll")]
-        public static extern int ZAZErr2Str(ref string pBuffer);
+        public static extern int ZAZErr2Str(StringBuilder pBuffer);
 
 
 

@@ -578,7 +578,7 @@ namespace Devices
         /// <param name="pBuffer">用于保存返回错误代码描述的缓冲区</param>
         /// <returns>当返回“0”，说明调用失败,可调用GetLastError()</returns>
         [DllImport("fingerprint.dll")]
-        public static extern int ZAZErr2Str(ref string pBuffer);
+        public static extern int ZAZErr2Str(StringBuilder pBuffer);
 
         #endregion
 

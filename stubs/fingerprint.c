@@ -83,8 +83,9 @@ int32_t ZAZMergeTemplate(uintptr_t handle, const unsigned char *a, int32_t a_siz
     return 1;
 }
 
-int32_t ZAZErr2Str(char **message)
+/* Writes the text of the last error into the caller's buffer. */
+int32_t ZAZErr2Str(char *message)
 {
-    *message = strdup(messages[error]);
+    strcpy(message, messages[error]);
     return error;
 }
