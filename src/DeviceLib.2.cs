@@ -104,7 +104,7 @@ namespace Devices
         /// StartDetect must be kept referenced for as long as detection runs, or the GC may collect
         /// it while native code still calls it.
         /// </summary>
-        public delegate bool IMAGEDATAPROC(IntPtr hFacedetect, int dwLen, byte[] pData);
+        public delegate bool IMAGEDATAPROC(IntPtr hFacedetect, int dwLen, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] byte[] pData);
 
         /// <summary>
         /// These are bound by ordinal (#n) rather than by name, so the ordinals must match the
