@@ -200,7 +200,7 @@ namespace Devices
         public static FRAME_T BytesToFRAME_TStruct(Byte[] arr)
         {
             // Any exception from the steps below is turned into the plain Exception thrown in the
-            // catch. For example, a null arr makes Marshal.Copy throw, and that ends up there.
+            // catch. For example, a null arr makes the copy throw, and that ends up there.
             try
             {
                 // The default instance only supplies the type for SizeOf and PtrToStructure, and
@@ -210,12 +210,13 @@ namespace Devices
                 // 32-bit process (2 type, 2 padding, 4 pointer, 4 length) and 24 in a 64-bit one
                 // (2, 6 padding, 8, 4, 4 trailing padding).
                 Int32 size = Marshal.SizeOf(structure);
-                // AllocHGlobal does not zero the block, so any bytes the copy below does not
-                // overwrite keep whatever the block held before.
+                // AllocHGlobal does not zero the block, so it is zeroed here: bytes that a
+                // shorter arr does not overwrite stay zero.
                 IntPtr buffer = Marshal.AllocHGlobal(size);
-                // Copies all of arr. Its bytes must be one FRAME_T laid out for the current
-                // process bitness.
-                Marshal.Copy(arr, 0, buffer, arr.Length);
+                Marshal.Copy(new byte[size], 0, buffer, size);
+                // Copies at most one FRAME_T laid out for the current process bitness; a longer
+                // arr is cut to size, so the copy stays inside the block.
+                Marshal.Copy(arr, 0, buffer, Math.Min(arr.Length, size));
                 // pFrameData keeps the address carried in the bytes. It therefore only points at
                 // valid data while the native frame it came from is still allocated.
                 structure = (FRAME_T)Marshal.PtrToStructure(buffer, structure.GetType());

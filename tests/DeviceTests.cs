@@ -235,6 +235,24 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void BytesToFRAME_TStructReadsOneFrameFromALongerOrShorterArray()
+        {
+            int size = Marshal.SizeOf(typeof(IRCamerasDeviceLib.FRAME_T));
+            byte[] longer = new byte[2 * size];
+            for (int i = size; i < longer.Length; i++)
+                longer[i] = 0xFF;
+            longer[0] = 1;
+            longer[(int)Marshal.OffsetOf(typeof(IRCamerasDeviceLib.FRAME_T), "cbFrameData")] = 0x55;
+
+            IRCamerasDeviceLib.FRAME_T frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(longer);
+            Assert.Equal(1, frame.type);
+            Assert.Equal(0x55u, frame.cbFrameData);
+            frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(new byte[] { 1, 0 });
+            Assert.Equal(1, frame.type);
+            Assert.Equal(0u, frame.cbFrameData);
+        }
+
+        [Fact]
         public void GetIRCameraOptionListsEverySerial()
         {
             OpenIRCamera("IR-1\nIR-2\nIR-3\n");
