@@ -64,9 +64,9 @@ namespace Devices
         {
             DeviceParams.EnabledFSR = false;
             m_bHasMessageFilter = wmsg;
-            // The filter is always added in this constructor, but Dispose removes it only when
-            // wmsg was true.
-            Application.AddMessageFilter(this);
+            // The filter is added only when wmsg is true, and Dispose removes it then.
+            if (m_bHasMessageFilter)
+                Application.AddMessageFilter(this);
 
             if (DeviceParams.CertHandle != UIntPtr.Zero)
                 m_CertHandle = DeviceParams.CertHandle;

@@ -75,6 +75,10 @@ namespace Devices.Tests
 
             device.PreFilterMessage(ref m);
             Assert.Equal("读卡错误", Assert.Single(errors).Message);
+
+            // A Device built without window messages leaves no filter behind once disposed.
+            using (new Device(false)) { }
+            Assert.False(Application.FilterMessage(ref m));
         }
 
         [Fact]
