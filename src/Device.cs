@@ -281,7 +281,6 @@ namespace Devices
 
                         System.IO.MemoryStream imgStream = new System.IO.MemoryStream(buffer);
                         CertImage = Image.FromStream(imgStream);               
-                        imgStream.Close();
                         // ImageData is replaced only on success. On every failure path the
                         // caller's array is left untouched.
                         ImageData = buffer;
@@ -393,7 +392,6 @@ namespace Devices
                         System.Diagnostics.Trace.WriteLine("CertRead return imageLength:FromStream length=======" + buffer.Length);
                         CertImage = Image.FromStream(imgStream);
                         System.Diagnostics.Trace.WriteLine("CertRead return imageLength:FromStream return image to result'=======");
-                        imgStream.Close();
                         ImageData = buffer;
                         System.Diagnostics.Trace.WriteLine("CertRead return imageLength:finish'=======");
                         return true;
@@ -445,7 +443,6 @@ namespace Devices
                     Array.Resize(ref pContent, (Int32)nBytes);
                     System.IO.MemoryStream imgStream = new System.IO.MemoryStream(pContent);
                     certImage = Image.FromStream(imgStream);
-                    imgStream.Close();
                     certImageData = pContent;
                     return true;
                 }
@@ -564,7 +561,6 @@ namespace Devices
                     {
                         System.IO.MemoryStream imgStream = new System.IO.MemoryStream(Data);
                         img = Image.FromStream(imgStream);
-                        imgStream.Close();
                     }
                     else
                     {
@@ -1100,7 +1096,6 @@ namespace Devices
                     {
                         System.IO.MemoryStream imgStream = new System.IO.MemoryStream(Data);
                         img = Image.FromStream(imgStream);
-                        imgStream.Close();
                     }
                     else
                     {
