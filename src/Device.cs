@@ -1789,7 +1789,7 @@ namespace Devices
             // width and height. A pixel counts as coloured when its channels differ by more than
             // 20. For example, on a 640x480 image that is an 80x60 block at each corner. Images
             // smaller than 8 pixels in either dimension sample nothing and return true.
-            Bitmap bitmap = new Bitmap(image);
+            using (Bitmap bitmap = new Bitmap(image))
             if (bitmap != null)
             {
                 Color pixel;
