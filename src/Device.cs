@@ -333,19 +333,19 @@ namespace Devices
             ceinf.cbSize = (UInt32)Marshal.SizeOf(typeof(CERTINFOEX));
             try
             {
-                UInt32 suss = 0;
+                UInt32 result = 0;
                 try
                 {
-                    suss = DeviceLib.CertReadEx(m_CertHandle, ref ceinf, buffer, out imageLength, out dwInputType, out Dubiety, Signature);
+                    result = DeviceLib.CertReadEx(m_CertHandle, ref ceinf, buffer, out imageLength, out dwInputType, out Dubiety, Signature);
                     readCertInfo.ReadMode = 2;
                 }
                 catch (EntryPointNotFoundException)
                 {
-                    suss = DeviceLib.CertRead(m_CertHandle, ref Certinfo, buffer, out imageLength, out dwInputType, out Dubiety, Signature);
+                    result = DeviceLib.CertRead(m_CertHandle, ref Certinfo, buffer, out imageLength, out dwInputType, out Dubiety, Signature);
                     readCertInfo.ReadMode = 1;
                 }
                 
-                if (suss != 0)
+                if (result != 0)
                 {
                     System.Diagnostics.Trace.WriteLine("CertRead return imageLength:" + imageLength + "size:" + bufferLength);
                     if (imageLength <= bufferLength)
@@ -662,23 +662,23 @@ namespace Devices
 
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frametype = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frametype = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frametype.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
+                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
-                    IntPtr ptr = new IntPtr((long)frametype.pFrame.ToUInt64());
+                    IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
                     // Copies all nCount FRAME_T records in one block and then decodes them one at
                     // a time. For example, 2 frames of a 24-byte record give a 48-byte copy.
-                    byte[] allbytes = new byte[size * frametype.nCount];
+                    byte[] allbytes = new byte[size * frameArray.nCount];
 
                     //复制数据免得数据过大溢出
                     Marshal.Copy(ptr, allbytes, 0, allbytes.Length);
-                    byte[] onebyte = new byte[size];
+                    byte[] frameBytes = new byte[size];
 
-                    for (int i = 0; i < frametype.nCount; i++)
+                    for (int i = 0; i < frameArray.nCount; i++)
                     {
-                        Array.Copy(allbytes, size * i, onebyte, 0, size);
-                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(onebyte);
+                        Array.Copy(allbytes, size * i, frameBytes, 0, size);
+                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(frameBytes);
                         // The first frame that is RGB or Unknown is returned. The pixel bytes are
                         // copied into managed memory before the SDK block is freed.
                         if (IRCamerasDeviceLib.FrameType.RGB.GetHashCode() == frame.type || IRCamerasDeviceLib.FrameType.Unknown.GetHashCode() == frame.type)
@@ -731,21 +731,21 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frametype = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frametype = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frametype.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
+                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
-                    IntPtr ptr = new IntPtr((long)frametype.pFrame.ToUInt64());
+                    IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
 
-                    byte[] allbytes = new byte[size * frametype.nCount];
+                    byte[] allbytes = new byte[size * frameArray.nCount];
                     //复制数据免得数据过大溢出
                     Marshal.Copy(ptr, allbytes, 0, allbytes.Length);
-                    byte[] onebyte = new byte[size];
+                    byte[] frameBytes = new byte[size];
 
-                    for (int i = 0; i < frametype.nCount; i++)
+                    for (int i = 0; i < frameArray.nCount; i++)
                     {
-                        Array.Copy(allbytes, size * i, onebyte, 0, size);
-                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(onebyte);
+                        Array.Copy(allbytes, size * i, frameBytes, 0, size);
+                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(frameBytes);
                         IntPtr bufAddr = new IntPtr((long)frame.pFrameData.ToUInt64());
                         byte[] pImage = GetBytes(bufAddr, (Int32)frame.cbFrameData);
                         // Every frame is decoded before its type is checked, so a frame of another
@@ -823,21 +823,21 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frametype = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frametype = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frametype.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
+                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
-                    IntPtr ptr = new IntPtr((long)frametype.pFrame.ToUInt64());
+                    IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
 
-                    byte[] allbytes = new byte[size * frametype.nCount];
+                    byte[] allbytes = new byte[size * frameArray.nCount];
                     //复制数据免得数据过大溢出
                     Marshal.Copy(ptr, allbytes, 0, allbytes.Length);
-                    byte[] onebyte = new byte[size];
+                    byte[] frameBytes = new byte[size];
 
-                    for (int i = 0; i < frametype.nCount; i++)
+                    for (int i = 0; i < frameArray.nCount; i++)
                     {
-                        Array.Copy(allbytes, size * i, onebyte, 0, size);
-                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(onebyte);
+                        Array.Copy(allbytes, size * i, frameBytes, 0, size);
+                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(frameBytes);
                         if (IRCamerasDeviceLib.FrameType.RGB.GetHashCode() == frame.type || IRCamerasDeviceLib.FrameType.Unknown.GetHashCode() == frame.type)
                         {
                             IntPtr bufAddr = new IntPtr((long)frame.pFrameData.ToUInt64());
@@ -876,19 +876,19 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frametype = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frametype = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frametype.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
+                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
-                    IntPtr ptr = new IntPtr((long)frametype.pFrame.ToUInt64());
+                    IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
-                    byte[] allbytes = new byte[size * frametype.nCount];
+                    byte[] allbytes = new byte[size * frameArray.nCount];
                     //复制数据免得数据过大溢出
                     Marshal.Copy(ptr, allbytes, 0, allbytes.Length);
-                    byte[] onebyte = new byte[size];
-                    for (int i = 0; i < frametype.nCount; i++)
+                    byte[] frameBytes = new byte[size];
+                    for (int i = 0; i < frameArray.nCount; i++)
                     {
-                        Array.Copy(allbytes, size * i, onebyte, 0, size);
-                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(onebyte);
+                        Array.Copy(allbytes, size * i, frameBytes, 0, size);
+                        frame = IRCamerasDeviceLib.BytesToFRAME_TStruct(frameBytes);
                         IntPtr bufAddr = new IntPtr((long)frame.pFrameData.ToUInt64());
                         byte[] pData = GetBytes(bufAddr, (Int32)frame.cbFrameData);
                         if (IRCamerasDeviceLib.FrameType.RGB.GetHashCode() == frame.type || IRCamerasDeviceLib.FrameType.Unknown.GetHashCode() == frame.type)
