@@ -236,8 +236,7 @@ namespace Devices
         public String CertOption()
         {
             StringBuilder sbValue = new StringBuilder(1024);
-            UInt32 nLength = 0;
-            nLength = DeviceLib.CertOption(1, sbValue, 1024);
+            UInt32 nLength = DeviceLib.CertOption(1, sbValue, 1024);
             if (nLength > 0)
                 return sbValue.ToString(0, (Int32)nLength);
             return String.Empty;
@@ -322,9 +321,7 @@ namespace Devices
             // method owns. That memory is sized for FID_CERTINFO, so the ID and GID structures
             // must fit inside it when read back from the same pointer.
             CERTINFOEX ceinf = new CERTINFOEX();
-            FID_CERTINFO jumpCertinfo = new FID_CERTINFO();
-
-            int size = Marshal.SizeOf(jumpCertinfo);
+            int size = Marshal.SizeOf(typeof(FID_CERTINFO));
             IntPtr ptr = Marshal.AllocHGlobal(size);
             ceinf.pCertInfo = ptr;
             ceinf.cbCertInfo = (UInt32)size;
@@ -358,20 +355,17 @@ namespace Devices
                             switch (ceinf.iType)
                             {
                                 case (int)CertInfoType.ID:
-                                    CH_CERTINFO ctf = new CH_CERTINFO();
-                                    ctf = (CH_CERTINFO)Marshal.PtrToStructure(ptr, ctf.GetType());
+                                    CH_CERTINFO ctf = (CH_CERTINFO)Marshal.PtrToStructure(ptr, typeof(CH_CERTINFO));
                                     readCertInfo.CertType = CertTypeEnum.ID;
                                     readCertInfo.ObjStruct = ctf;
                                     break;
                                 case (int)CertInfoType.GID:
-                                    GID_CERTINFO gctf = new GID_CERTINFO();
-                                    gctf = (GID_CERTINFO)Marshal.PtrToStructure(ptr, gctf.GetType());
+                                    GID_CERTINFO gctf = (GID_CERTINFO)Marshal.PtrToStructure(ptr, typeof(GID_CERTINFO));
                                     readCertInfo.ObjStruct = gctf;
                                     readCertInfo.CertType = CertTypeEnum.GID;
                                     break;
                                 case (int)CertInfoType.FID:
-                                    FID_CERTINFO fc = new FID_CERTINFO();
-                                    fc = (FID_CERTINFO)Marshal.PtrToStructure(ptr, fc.GetType());
+                                    FID_CERTINFO fc = (FID_CERTINFO)Marshal.PtrToStructure(ptr, typeof(FID_CERTINFO));
                                     readCertInfo.ObjStruct = fc;
                                     readCertInfo.CertType = CertTypeEnum.FID;
                                     break;
@@ -662,8 +656,7 @@ namespace Devices
 
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), typeof(IRCamerasDeviceLib.ARRAYFRAME_T));
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
                     IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
@@ -731,8 +724,7 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), typeof(IRCamerasDeviceLib.ARRAYFRAME_T));
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
                     IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
@@ -823,8 +815,7 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), typeof(IRCamerasDeviceLib.ARRAYFRAME_T));
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
                     IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
@@ -876,8 +867,7 @@ namespace Devices
                 stopWatch.Reset();
                 try
                 {
-                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = new IRCamerasDeviceLib.ARRAYFRAME_T();
-                    frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), frameArray.GetType());
+                    IRCamerasDeviceLib.ARRAYFRAME_T frameArray = (IRCamerasDeviceLib.ARRAYFRAME_T)Marshal.PtrToStructure(new IntPtr((long)addr.ToUInt64()), typeof(IRCamerasDeviceLib.ARRAYFRAME_T));
                     IRCamerasDeviceLib.FRAME_T frame = new IRCamerasDeviceLib.FRAME_T();
                     IntPtr ptr = new IntPtr((long)frameArray.pFrame.ToUInt64());
                     int size = Marshal.SizeOf(frame);
@@ -952,7 +942,6 @@ namespace Devices
             UIntPtr binaryAddr = UIntPtr.Zero;
             try
             {
-                bin = new IRCamerasDeviceLib.BINARYDATA_T();
                 //这个地方需要先溢出,然后释放
                 binaryAddr = IRCamerasDeviceLib.BMP2JPG_Alloc(imageData, (uint)imageData.Length);
 
@@ -963,8 +952,7 @@ namespace Devices
                 byte[] data = new byte[(uint)bin.cbData];
                 Marshal.Copy(imageAddr, data, 0, data.Length);
                 imageData = data;
-                Image img = this.ByteArrayToImage(data);
-                return img;
+                return this.ByteArrayToImage(data);
             }
             catch (Exception e)
             {
@@ -1193,11 +1181,10 @@ namespace Devices
         public bool FingerReadImage(ref byte[] ImgData)
         {
             Int32 nLen = 0;
-            byte[] bv = null;
 
             // First call, with a null buffer, only obtains the image length in nLen. The second
             // call fills an array of that size.
-            if (DeviceLib.ZAZReadImage(this.m_FingerHandle, bv, ref nLen))
+            if (DeviceLib.ZAZReadImage(this.m_FingerHandle, null, ref nLen))
             {
                 ImgData = new byte[nLen];
                 if (!DeviceLib.ZAZReadImage(this.m_FingerHandle, ImgData, ref nLen))
