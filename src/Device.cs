@@ -757,7 +757,7 @@ namespace Devices
                         }
                         else if (IRCamerasDeviceLib.FrameType.None.GetHashCode() == frame.type)
                         {
-                            errType = 22;
+                            errType = (int)IRCamerasDeviceLib.FrameType.None;
                             errMsg = "未能取得图像";
                             return false;
                         }
@@ -893,7 +893,7 @@ namespace Devices
                         }
                         else if (IRCamerasDeviceLib.FrameType.None.GetHashCode() == frame.type)
                         {
-                            errType = 22;
+                            errType = (int)IRCamerasDeviceLib.FrameType.None;
                             errMsg = "未能取得图像";
                             return false;
                         }
