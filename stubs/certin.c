@@ -35,10 +35,11 @@ static char *option;   /* the driver named at the last open, as CertOption repor
 
 uintptr_t CertOpen(const uint16_t *connection, const uint16_t *key)
 {
-    size_t inleft = 0, outleft;
+    size_t inleft = 0;
     while (connection && connection[inleft / 2])
         inleft += 2;
-    char *in = (char *)connection, *text = calloc(1, outleft = 2 * inleft + 1), *out = text;
+    size_t outleft = 2 * inleft + 1;
+    char *in = (char *)connection, *text = calloc(1, outleft), *out = text;
     iconv_t cd = iconv_open("UTF-8", "UTF-16LE");
     iconv(cd, &in, &inleft, &out, &outleft);
     iconv_close(cd);
